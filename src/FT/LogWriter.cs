@@ -1,0 +1,20 @@
+using System;
+using System.IO;
+using System.Web.Hosting;
+
+namespace FT
+{
+    public static class LogWriter
+    {
+        /// <summary>
+        /// Description   : Appends the time, page, method and message to the module's log of the day
+        /// </summary>
+        public static void WriteLog(String page, String method, String message, String module)
+        {
+            String folder = HostingEnvironment.MapPath("~/App_Data/Logs");
+            Directory.CreateDirectory(folder);
+            File.AppendAllText(Path.Combine(folder, module + "_" + DateTime.Now.ToString("yyyyMMdd") + ".log"),
+                DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + page + " " + method + " " + message + Environment.NewLine);
+        }
+    }
+}
