@@ -11,10 +11,11 @@ namespace FT
         /// </summary>
         public static void WriteLog(String page, String method, String message, String module)
         {
+            DateTime now = DateTime.Now;
             String folder = HostingEnvironment.MapPath("~/App_Data/Logs");
             Directory.CreateDirectory(folder);
-            File.AppendAllText(Path.Combine(folder, module + "_" + DateTime.Now.ToString("yyyyMMdd") + ".log"),
-                DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + page + " " + method + " " + message + Environment.NewLine);
+            File.AppendAllText(Path.Combine(folder, module + "_" + now.ToString("yyyyMMdd") + ".log"),
+                now.ToString("yyyy-MM-dd HH:mm:ss") + " " + page + " " + method + " " + message + Environment.NewLine);
         }
     }
 }
