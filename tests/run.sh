@@ -23,6 +23,7 @@ check expiry 'Token=22&TypeOfData=4' $'100|700|17\r\n101|705|18'
 check separators 'Token=22&TypeOfData=4&colsep=,&rowsep=;' '100,700,17;101,705,18'
 check 'no rows' 'Token=99&TypeOfData=1' ''
 check 'bad number' 'Token=abc&TypeOfData=1' ''
-grep -q 'Page_Load System.FormatException' $log/FE_*.log && pass=$((pass+1)) || { fail=$((fail+1)); echo 'FAIL bad number not logged'; }
+seq 100 | xargs -P 50 -I{} curl -s -o /dev/null '127.0.0.1:8080/chartdata.aspx?Token=abc&TypeOfData=1' # logged at once
+[ "$(grep -c 'Page_Load System.FormatException' $log/FE_*.log)" == 101 ] && pass=$((pass+1)) || { fail=$((fail+1)); echo 'FAIL bad numbers not all logged'; }
 echo "$pass passed, $fail failed"
 [ $fail == 0 ]

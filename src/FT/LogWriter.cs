@@ -6,6 +6,8 @@ namespace FT
 {
     public static class LogWriter
     {
+        private static readonly Object logLock = new Object();
+
         /// <summary>
         /// Description   : Appends the time, page, method and message to the module's log of the day
         /// </summary>
@@ -14,8 +16,11 @@ namespace FT
             DateTime now = DateTime.Now;
             String folder = HostingEnvironment.MapPath("~/App_Data/Logs");
             Directory.CreateDirectory(folder);
-            File.AppendAllText(Path.Combine(folder, module + "_" + now.ToString("yyyyMMdd") + ".log"),
-                now.ToString("yyyy-MM-dd HH:mm:ss") + " " + page + " " + method + " " + message + Environment.NewLine);
+            lock (logLock)
+            {
+                File.AppendAllText(Path.Combine(folder, module + "_" + now.ToString("yyyyMMdd") + ".log"),
+                    now.ToString("yyyy-MM-dd HH:mm:ss") + " " + page + " " + method + " " + message + Environment.NewLine);
+            }
         }
     }
 }
