@@ -131,7 +131,7 @@ public partial class FrontEnd_ChartData : System.Web.UI.Page, System.Web.Session
                 {
                     for (int j = 0; j < arrColSeq.Length; j++)
                     {
-                        dtNew.Columns.Add(arrColSeq[j].Trim().ToString());
+                        dtNew.Columns.Add(arrColSeq[j].Trim());
                     }
                 }
                 #endregion UpdateColSeq and Nullify Master Table
@@ -144,10 +144,10 @@ public partial class FrontEnd_ChartData : System.Web.UI.Page, System.Web.Session
                         dtNew.Rows.Add(drNew);
                         for (int j = 0; j < arrColSeq.Length; j++)
                         {
-                            dtNew.Rows[i][arrColSeq[j].Trim().ToString()] = dsRes.Tables[0].Rows[i][arrColSeq[j].Trim().ToString()];
+                            dtNew.Rows[i][arrColSeq[j].Trim()] = dsRes.Tables[0].Rows[i][arrColSeq[j].Trim()];
                         }
                     }
-                    strRes = FT.FECommonMethod.ProcessDataTable(dtNew, Convert.ToString(colsep), Convert.ToString(rowsep));
+                    strRes = FT.FECommonMethod.ProcessDataTable(dtNew, colsep, rowsep);
                     this.Page.Response.ContentType = "text/plain";
                     this.Page.Response.AddHeader("X-Content-Type-Options", "nosniff");
                     this.Page.Response.Write(strRes);
