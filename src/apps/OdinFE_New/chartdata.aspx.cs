@@ -94,9 +94,7 @@ public partial class FrontEnd_ChartData : System.Web.UI.Page, System.Web.Session
                     rowsep = Request.QueryString["rowsep"].Trim();
                 }
                 #endregion
-                    string db = string.Empty;
-                    db = GenericConfigManager.ODINFEED_CONN_STRING;
-                    Database dbFab = DatabaseFactory.CreateDatabase(db, true);
+                Database dbFab = DatabaseFactory.CreateDatabase(GenericConfigManager.ODINFEED_CONN_STRING, true);
 
                 #region GET Live or Historic data
                 if (Token > 0 && MarketSegment > 0)
